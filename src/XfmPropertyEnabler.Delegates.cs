@@ -10,7 +10,9 @@ namespace Bentley
             {
             // Only a closed boundary, a polygon collection, has polygons; other elements get no class.
             if (0 == element.Polygons.Count)
+                {
                 return null;
+                }
 
             return element.Is3d ? PolygonCollectionClosedBoundaryClass3D : PolygonCollectionClosedBoundaryClass;
             }
